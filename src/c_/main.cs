@@ -16,7 +16,7 @@ public class Config
     public Config() {}
 }
 
-public class Mod : IScriptMod {
+public class Mod : IMod, IScriptMod {
     public Config Config;
     public ILogger Logger;
     public Mod(IModInterface modInterface) {
