@@ -9,7 +9,7 @@ public interface IScriptMod {
 }
 
 public class MultiTokenWaiter(Func<Token, bool>[] checks) {
-    int matched;
+    private int matched;
 
     public bool Check(Token token) {
         matched = checks[matched](token) ? matched + 1 : checks[0](token) ? 1 : 0;
