@@ -31,9 +31,9 @@ public class Mod : IMod, IScriptMod {
     }
 
     public bool ShouldRun(string path) => path == "res://Scenes/Entities/Player/player.gdc";
-    private static bool enumInt(Token t, int i) => t is ConstantToken s && s.Value is IntVariant ii && ii.Value == i;
-    private static bool enumString(Token t, string s) => t is ConstantToken i && i.Value is StringVariant ii && ii.Value == s;
-    private static bool enumDouble(Token t, double num) => t is ConstantToken i && i.Value is RealVariant ii && ii.Value == num;
+    private static bool enumInt(Token t, int i) => t is ConstantToken c && c.Value is IntVariant v && v.Value == i;
+    private static bool enumString(Token t, string s) => t is ConstantToken c && c.Value is StringVariant v && v.Value == s;
+    private static bool enumDouble(Token t, double num) => t is ConstantToken c && c.Value is RealVariant v && v.Value == num;
     private static bool enumIdent(Token t, string ident) => t is IdentifierToken it && it.Name == ident;
 
     
